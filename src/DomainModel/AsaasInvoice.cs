@@ -1,0 +1,102 @@
+using Newtonsoft.Json;
+using CYBEREL.DomainService.Payments.Asaas.Enuns;
+
+namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
+{
+    /// <summary>
+    /// Service invoice from the gateway.
+    /// </summary>
+    public class AsaasInvoice : BaseEntityAsaas
+    {
+        [JsonProperty("status")]
+        public string Status { get; set; }
+
+        [JsonProperty("customer")]
+        public string Customer { get; set; }
+
+        [JsonProperty("type")]
+        public string Type { get; set; }
+
+        [JsonProperty("statusDescription")]
+        public string StatusDescription { get; set; }
+
+        [JsonProperty("serviceDescription")]
+        public string ServiceDescription { get; set; }
+
+        [JsonProperty("pdfUrl")]
+        public string PdfUrl { get; set; }
+
+        [JsonProperty("xmlUrl")]
+        public string XmlUrl { get; set; }
+
+        [JsonProperty("rpsSerie")]
+        public string RpsSerie { get; set; }
+
+        [JsonProperty("rpsNumber")]
+        public string RpsNumber { get; set; }
+
+        [JsonProperty("number")]
+        public string Number { get; set; }
+
+        [JsonProperty("validationCode")]
+        public string ValidationCode { get; set; }
+
+        [JsonProperty("value")]
+        public decimal Value { get; set; }
+
+        /// <summary>
+        /// Deductions and ISS, COFINS, CSLL and INSS are integers, while IR and PIS are decimals,
+        /// so fractional amounts survive only in the last two.
+        /// </summary>
+        [JsonProperty("deductions")]
+        public int Deductions { get; set; }
+
+        [JsonProperty("effectiveDate")]
+        public string EffectiveDate { get; set; }
+
+        [JsonProperty("observations")]
+        public string Observations { get; set; }
+
+        [JsonProperty("estimatedTaxesDescription")]
+        public string EstimatedTaxesDescription { get; set; }
+
+        /// <summary>
+        /// Payment and Installment hold gateway text ids, not local keys.
+        /// </summary>
+        [JsonProperty("payment")]
+        public string Payment { get; set; }
+
+        [JsonProperty("installment")]
+        public string Installment { get; set; }
+
+        [JsonProperty("externalReference")]
+        public string ExternalReference { get; set; }
+
+        [JsonProperty("municipalServiceCode")]
+        public string MunicipalServiceCode { get; set; }
+
+        [JsonProperty("municipalServiceName")]
+        public string MunicipalServiceName { get; set; }
+
+        [JsonProperty("retainIss")]
+        public bool RetainIss { get; set; }
+
+        [JsonProperty("iss")]
+        public int Iss { get; set; }
+
+        [JsonProperty("cofins")]
+        public int Cofins { get; set; }
+
+        [JsonProperty("csll")]
+        public int Csll { get; set; }
+
+        [JsonProperty("inss")]
+        public int Inss { get; set; }
+
+        [JsonProperty("ir")]
+        public decimal Ir { get; set; }
+
+        [JsonProperty("pis")]
+        public decimal Pis { get; set; }
+    }
+}
