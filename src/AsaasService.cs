@@ -6,23 +6,6 @@ using CYBEREL.DomainModel.Core.Enums;
 using CYBEREL.DomainService.HttpClientCore;
 using CYBEREL.DomainService.Payments.Asaas.DomainModel;
 using CYBEREL.DomainService.Payments.Asaas.Models;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Account;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Bill;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.CreditBureauReport;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Customer;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.CustomerFiscalInfo;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.FinancialTransaction;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Installment;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Invoice;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.MyAccount;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Notification;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Payment;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Recoveries;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.ReceivableAnticipation;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Subscription;
-using CYBEREL.DomainService.Payments.Asaas.ServiceInputs.Transfer;
-using CYBEREL.DomainService.Payments.Asaas.Transfer;
 using CYBEREL.Service.AppEnviroment;
 using CYBEREL.Data.Core;
 
@@ -562,9 +545,9 @@ public class AsaasService : HttpServiceBase
     /// <param name="offset"></param>
     /// <param name="limit"></param>
     /// <returns></returns>
-    public async Task<BillResponse> BillGet(int offset, int limit)
+    public async Task<ListPagedResponse<BillGetIdentificadorResponse>> BillGet(int offset, int limit)
     {
-        return await GetAsync<BillResponse>($"/bill/offset={offset}&limit={limit}");
+        return await GetAsync<ListPagedResponse<BillGetIdentificadorResponse>>($"/bill/offset={offset}&limit={limit}");
     }
 
     /// <summary>
@@ -604,9 +587,9 @@ public class AsaasService : HttpServiceBase
     /// Recupera a lista de consultas de cadastros a partir do período da solicitação a consulta paginada
     /// </summary>
     /// <returns></returns>
-    public async Task<CreditBureauReportListResponse> CreditBureauReportGetList(CreditBureauReportListRequest creditBureauReport)
+    public async Task<ListPagedResponse<CreditBureauReportGetResponse>> CreditBureauReportGetList(CreditBureauReportListRequest creditBureauReport)
     {
-        return await GetAsync<CreditBureauReportListResponse>($"/creditBureauReport?startDate={creditBureauReport.StartDate}&endDate={creditBureauReport.EndDate}&offset={creditBureauReport.Offset}&limit={creditBureauReport.Limit}");
+        return await GetAsync<ListPagedResponse<CreditBureauReportGetResponse>>($"/creditBureauReport?startDate={creditBureauReport.StartDate}&endDate={creditBureauReport.EndDate}&offset={creditBureauReport.Offset}&limit={creditBureauReport.Limit}");
     }
     #endregion Credit Bureau Report (Relatório do Credit Bureau)
 
@@ -662,11 +645,11 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public async Task<CustomerDeleteResponse> CustomerDelete(string id, BaseAsaasRequest customerRequest)
+    public async Task<DeleteOutput> CustomerDelete(string id, BaseAsaasRequest customerRequest)
     {
         // The request object lets the caller pick which organization's or user's account performs
         // the delete.
-        return await DeleteAsync<CustomerDeleteResponse>($"/customers/{id}", customerRequest);
+        return await DeleteAsync<DeleteOutput>($"/customers/{id}", customerRequest);
     }
 
     /// <summary>
@@ -744,9 +727,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="installmentRequest"></param>
     /// <returns></returns>
-    public async Task<InstallmentListResponse> InstallmentGetList(InstallmentListRequest installmentRequest)
+    public async Task<ListPagedResponse<InstallmentResponse>> InstallmentGetList(InstallmentListRequest installmentRequest)
     {
-        return await GetAsync<InstallmentListResponse>($"/installments?offset={installmentRequest.Offset}&limit={installmentRequest.Limit}");
+        return await GetAsync<ListPagedResponse<InstallmentResponse>>($"/installments?offset={installmentRequest.Offset}&limit={installmentRequest.Limit}");
     }
 
     /// <summary>
@@ -756,10 +739,10 @@ public class AsaasService : HttpServiceBase
     /// <param name="id"></param>
     /// <param name="removeRequest"></param>
     /// <returns></returns>
-    public async Task<InstallmentRemoveResponse> InstallmentRemove(string id, BaseAsaasRequest removeRequest)
+    public async Task<DeleteOutput> InstallmentRemove(string id, BaseAsaasRequest removeRequest)
     {
         // The removal goes to the account chosen by removeRequest.
-        return await DeleteAsync<InstallmentRemoveResponse>($"/installments/{id}", removeRequest);
+        return await DeleteAsync<DeleteOutput>($"/installments/{id}", removeRequest);
     }
 
     /// <summary>
@@ -837,9 +820,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public async Task<InvoiceCancelResponse> InvoiceCancel(string id)
+    public async Task<InvoiceOneResponse> InvoiceCancel(string id)
     {
-        return await PostAsync<InvoiceCancelResponse>($"/invoices/id/cancel", id);
+        return await PostAsync<InvoiceOneResponse>($"/invoices/id/cancel", id);
     }
 
     /// <summary>
@@ -877,54 +860,54 @@ public class AsaasService : HttpServiceBase
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationSevenDaysAfterExpirationResponse> NotificationSevenDaysAfterExpirationGet()
+    public async Task<NotificationReceivedResponse> NotificationSevenDaysAfterExpirationGet()
     {
-        return await GetAsync<NotificationSevenDaysAfterExpirationResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationTenDaysAfterExpirationResponse> NotificationTenDaysAfterExpirationGet()
+    public async Task<NotificationReceivedResponse> NotificationTenDaysAfterExpirationGet()
     {
-        return await GetAsync<NotificationTenDaysAfterExpirationResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationExpirationDayNoticeResponse> NotificationExpirationDayNoticeGet()
+    public async Task<NotificationReceivedResponse> NotificationExpirationDayNoticeGet()
     {
-        return await GetAsync<NotificationExpirationDayNoticeResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationBillingNoticeCreatedResponse> NotificationBillingNoticeCreatedGet()
+    public async Task<NotificationReceivedResponse> NotificationBillingNoticeCreatedGet()
     {
-        return await GetAsync<NotificationBillingNoticeCreatedResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationBillingNoticeUpdateResponse> NotificationBillingNoticeUpdateGet()
+    public async Task<NotificationReceivedResponse> NotificationBillingNoticeUpdateGet()
     {
-        return await GetAsync<NotificationBillingNoticeUpdateResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
     /// notificação
     /// </summary>
     /// <returns></returns>
-    public async Task<NotificationDigitableLineResponse> NotificationDigitableLineGet()
+    public async Task<NotificationReceivedResponse> NotificationDigitableLineGet()
     {
-        return await GetAsync<NotificationDigitableLineResponse>($"/notifications");
+        return await GetAsync<NotificationReceivedResponse>($"/notifications");
     }
 
     /// <summary>
@@ -1059,11 +1042,11 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public async Task<PaymentRemoveResponse> PaymentRemove(string id, BaseAsaasRequest paymentRequest)
+    public async Task<DeleteOutput> PaymentRemove(string id, BaseAsaasRequest paymentRequest)
     {
         // Removal goes to the account picked by paymentRequest, which must be the account that
         // owns the charge.
-        return await DeleteAsync<PaymentRemoveResponse>($"/payments/" + id, paymentRequest);
+        return await DeleteAsync<DeleteOutput>($"/payments/" + id, paymentRequest);
     }
 
     /// <summary>
@@ -1173,9 +1156,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="recoverie"></param>
     /// <returns></returns>
-    public async Task<RecoveriesGetListResponse> RecoverieGetList(RecoveriesGetListRequest recoverie)
+    public async Task<ListPagedResponse<RecoveriesGetOnlyResponse>> RecoverieGetList(RecoveriesGetListRequest recoverie)
     {
-        return await GetAsync<RecoveriesGetListResponse>($"/paymentDunnings?status={recoverie.Status}&type={recoverie.Type}&payment={recoverie.Payment}&requestStartDate={recoverie.RequestStartDate}&requestEndDate={recoverie.RequestEndDate}&offset={recoverie.Offset}&limit={recoverie.Limit}");
+        return await GetAsync<ListPagedResponse<RecoveriesGetOnlyResponse>>($"/paymentDunnings?status={recoverie.Status}&type={recoverie.Type}&payment={recoverie.Payment}&requestStartDate={recoverie.RequestStartDate}&requestEndDate={recoverie.RequestEndDate}&offset={recoverie.Offset}&limit={recoverie.Limit}");
     }
 
     /// <summary>
@@ -1301,9 +1284,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="receivableAnticipation"></param>
     /// <returns></returns>
-    public async Task<ReceivableAnticipationListResponse> ReceivableAnticipationGetList(ReceivableAnticipationListRequest receivableAnticipation)
+    public async Task<ListPagedResponse<ReceivableAnticipationGetResponse>> ReceivableAnticipationGetList(ReceivableAnticipationListRequest receivableAnticipation)
     {
-        return await GetAsync<ReceivableAnticipationListResponse>($"/anticipations?payment={receivableAnticipation.Payment}&installment={receivableAnticipation.Installment}&status={receivableAnticipation.Status}&offset={receivableAnticipation.Offset}&limit={receivableAnticipation.Limit}");
+        return await GetAsync<ListPagedResponse<ReceivableAnticipationGetResponse>>($"/anticipations?payment={receivableAnticipation.Payment}&installment={receivableAnticipation.Installment}&status={receivableAnticipation.Status}&offset={receivableAnticipation.Offset}&limit={receivableAnticipation.Limit}");
     }
 
     #endregion
@@ -1327,11 +1310,11 @@ public class AsaasService : HttpServiceBase
     /// <param name="id"></param>
     /// <param name="subscriptionRequest"></param>
     /// <returns></returns>
-    public async Task<SubscriptionGetOutput> SubscriptionGet(string id, BaseAsaasRequest subscriptionRequest)
+    public async Task<SubscriptionRecoverResponse> SubscriptionGet(string id, BaseAsaasRequest subscriptionRequest)
     {
         // The account is picked by subscriptionRequest; a subscription is only found under the
         // account that created it.
-        return await GetAsync<SubscriptionGetOutput>($"/subscriptions/{id}", subscriptionRequest);
+        return await GetAsync<SubscriptionRecoverResponse>($"/subscriptions/{id}", subscriptionRequest);
     }
 
     /// <summary>
@@ -1339,10 +1322,10 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="subscription"></param>
     /// <returns></returns>
-    public async Task<ListPagedResponse<SubscriptionGetListOutput>> SubscriptionGetList(SubscriptionListRequest subscription)
+    public async Task<ListPagedResponse<SubscriptionListDataResponse>> SubscriptionGetList(SubscriptionListRequest subscription)
     {
         // Any dateCreated filter is sent as a lower bound because of the query string rewrite.
-        return await GetAsync<ListPagedResponse<SubscriptionGetListOutput>>($"/subscriptions", subscription);
+        return await GetAsync<ListPagedResponse<SubscriptionListDataResponse>>($"/subscriptions", subscription);
     }
 
     /// <summary>
@@ -1351,9 +1334,9 @@ public class AsaasService : HttpServiceBase
     /// <param name="id"></param>
     /// <param name="subscriptionRequest"></param>
     /// <returns></returns>
-    public async Task<ListPagedResponse<SubscriptionPaymentGetListOutput>> SubscriptionPaymentGetList(string id, BaseAsaasRequest subscriptionRequest)
+    public async Task<ListPagedResponse<SubscriptionPaymentListResponse>> SubscriptionPaymentGetList(string id, BaseAsaasRequest subscriptionRequest)
     {
-        return await GetAsync<ListPagedResponse<SubscriptionPaymentGetListOutput>>($"/subscriptions/{id}/payments", subscriptionRequest);
+        return await GetAsync<ListPagedResponse<SubscriptionPaymentListResponse>>($"/subscriptions/{id}/payments", subscriptionRequest);
     }
 
     /// <summary>
@@ -1513,10 +1496,10 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="transferListRequest"></param>
     /// <returns></returns>
-    public async Task<ListPagedResponse<TransferListResponse>> TransferGetList(TransferListRequest transferListRequest)
+    public async Task<ListPagedResponse<TransferResponse>> TransferGetList(TransferListRequest transferListRequest)
     {
         // Any dateCreated filter is sent as a lower bound because of the query string rewrite.
-        return await GetAsync<ListPagedResponse<TransferListResponse>>($"/transfers", transferListRequest);
+        return await GetAsync<ListPagedResponse<TransferResponse>>($"/transfers", transferListRequest);
     }
 
     #endregion
@@ -1592,10 +1575,10 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="webhook"></param>
     /// <returns></returns>
-    public async Task<WebhookCreateResponse> WebhookCreate(WebhookCreateRequest webhook)
+    public async Task<WebhookUpdateResponse> WebhookCreate(WebhookUpdateRequest webhook)
     {
         // Uses the same invoice webhook path as WebhookInvoiceUpdate.
-        return await PostAsync<WebhookCreateResponse>($"/webhook/invoice", webhook);
+        return await PostAsync<WebhookUpdateResponse>($"/webhook/invoice", webhook);
     }
 
     /// <summary>

@@ -382,13 +382,13 @@ namespace CYBEREL.DomainService.Payments.Asaas
             financialTransaction.Date = financialTransactionResponse.Date;
             financialTransaction.Description = financialTransactionResponse.Description;
             financialTransaction.PaymentId = financialTransactionResponse.PaymentId;
-            // PaymentZDZId is set only when a local payment with the same AsaasId already exists.
+            // PaymentZALNOTRAId is set only when a local payment with the same AsaasId already exists.
             // With no match it keeps whatever value it had before, so it can go stale.
             if (financialTransaction.PaymentId != null)
             {
                 // This is a synchronous query on Table inside an async method.
                 AsaasPayment asaasPaymentResponse = _asaasPayment.Table.FirstOrDefault(x=> x.AsaasId == financialTransactionResponse.PaymentId);
-                if (asaasPaymentResponse != null) financialTransaction.PaymentZDZId = asaasPaymentResponse.Id;
+                if (asaasPaymentResponse != null) financialTransaction.PaymentZALNOTRAId = asaasPaymentResponse.Id;
             }
             financialTransaction.TransferId = financialTransactionResponse.TransferId;
             financialTransaction.AnticipationId = financialTransactionResponse.AnticipationId;
@@ -755,7 +755,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
             // Only the subscription lookup passes the OrganizationId, so the provider is queried
             // in the context of the organization that owns the subscription.
-            SubscriptionGetOutput subscritionGet = await _asaasService.SubscriptionGet(subscription.AsaasId, new BaseAsaasRequest { OrganizationId = subscription.OrganizationId });
+            SubscriptionRecoverResponse subscritionGet = await _asaasService.SubscriptionGet(subscription.AsaasId, new BaseAsaasRequest { OrganizationId = subscription.OrganizationId });
             if (subscritionGet == null)
             {
                 SubscriptionCreateResponse subscriptionCreateResponse = await _asaasService.SubscriptionCreate(new SubscriptionCreateRequest

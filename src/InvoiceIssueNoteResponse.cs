@@ -61,11 +61,10 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("externalReference")]
         public string ExternalReference { get; set; }
         /// <summary>
-        /// Taxes deserializes into InvoiceIssueNoteTaxesResponse, whose fields are not declared in
-        /// these models.
+        /// Taxes deserializes into InvoiceTaxesResponse.
         /// </summary>
         [JsonProperty("taxes")]
-        public InvoiceIssueNoteTaxesResponse Taxes { get; set; }
+        public InvoiceTaxesResponse Taxes { get; set; }
         [JsonProperty("municipalServiceCode")]
         public string MunicipalServiceCode { get; set; }
         [JsonProperty("municipalServiceName")]

@@ -19,6 +19,13 @@ namespace CYBEREL.DomainService.Payments.Asaas
     /// Carries no JsonProperty, so the property's own name and the serializer settings decide the
     /// key sent.
     /// </summary>
+    public class SubscriptionCreateDiscountRequest
+    {
+        public decimal Value { get; set; }
+
+        public int DueDateLimitDays { get; set; }
+    }
+
     public class SubscriptionCreateFineRequest
     {
         public decimal Value { get; set; }

@@ -19,12 +19,18 @@ namespace CYBEREL.DomainService.Payments.Asaas
     {
         [Newtonsoft.Json.JsonProperty("value")]
         public decimal Value { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("type")]
+        public string Type { get; set; }
     }
 
     public class SubscriptionRecoverInterestResponse
     {
         [Newtonsoft.Json.JsonProperty("value")]
         public decimal Value { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("type")]
+        public string Type { get; set; }
     }
 
     /// <summary>

@@ -575,7 +575,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
             }
         }
 
-        public virtual async Task SyncTransfer(AsaasAccount asaasAccount, TransferListResponse transfer)
+        public virtual async Task SyncTransfer(AsaasAccount asaasAccount, TransferResponse transfer)
         {
             var itemTransfer = _asaasTransferRepository.Table.FirstOrDefault(x => x.AsaasId == transfer.Id);
             if (itemTransfer == null)

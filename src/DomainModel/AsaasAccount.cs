@@ -4,8 +4,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using CYBEREL.DomainModel.Core.Enums;
 using CYBEREL.DomainModel.Core;
-using CYBEREL.DomainModel.Core.ViewModel;
-using CYBEREL.DomainModel.Core.ViewModel.DataViewModels;
 using CYBEREL.DomainService.Payments.Asaas.Enuns;
 
 

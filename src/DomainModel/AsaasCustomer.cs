@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using CYBEREL.DomainModel.Core;
 using CYBEREL.DomainModel.Core.Enums;
-using CYBEREL.DomainModel.Core.ViewModel;
 
 
 namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
