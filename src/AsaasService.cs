@@ -26,13 +26,19 @@ public class AsaasService : HttpServiceBase
     private readonly IRepository<Data.RequestConfigTracking> _requestConfigTrackingRepository;
     private readonly IHttpContextAccessor _httpContext;
     /// <summary>
-    /// Production is used unless ASAAS_SANDBOX is set to true; the default when the variable is
-    /// absent is false.
+    /// ASAAS_URL, when set, points the client at another server (such as a stand-in on this
+    /// machine). Otherwise production is used unless ASAAS_SANDBOX is set to true; the default when
+    /// the variable is absent is false.
     /// </summary>
     public override string BaseUrl
     {
         get
         {
+            var url = AppEnviromentService.GetEnvironmentVariable<string>("ASAAS_URL", "", false);
+            if (!string.IsNullOrEmpty(url))
+            {
+                return url;
+            }
             if (AppEnviromentService.GetEnvironmentVariable<bool>("ASAAS_SANDBOX", "", false))
             {
                 return "https://sandbox.asaas.com";
@@ -433,7 +439,7 @@ public class AsaasService : HttpServiceBase
             FinishedAt = DateTime.Now,
             HasError = true,
             OrganizationId = OrganizationId,
-            RequestBody = (await response?.RequestMessage?.Content?.ReadAsStringAsync()),
+            RequestBody = response.RequestMessage?.Content == null ? null : await response.RequestMessage.Content.ReadAsStringAsync(),
             RequestCode = "",
             RequestUrl = response?.RequestMessage?.RequestUri?.AbsolutePath,
             StatusCode = (int)response.StatusCode,
@@ -547,7 +553,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<ListPagedResponse<BillGetIdentificadorResponse>> BillGet(int offset, int limit)
     {
-        return await GetAsync<ListPagedResponse<BillGetIdentificadorResponse>>($"/bill/offset={offset}&limit={limit}");
+        return await GetAsync<ListPagedResponse<BillGetIdentificadorResponse>>($"/bill?offset={offset}&limit={limit}");
     }
 
     /// <summary>
@@ -752,7 +758,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<InstallmentReverseResponse> InstallmentReverse(string id)
     {
-        return await PostAsync<InstallmentReverseResponse>($"installments/{id}/refund");
+        return await PostAsync<InstallmentReverseResponse>($"/installments/{id}/refund");
     }
 
     #endregion Installment (Parcelamento)
@@ -776,10 +782,11 @@ public class AsaasService : HttpServiceBase
     /// Atualiza parcialmente os dados da fatura. Apenas notas fiscais que estejam com o status "Aguardando a data de emissão" podem ser modificadas.
     /// </summary>
     /// <param name="id"></param>
+    /// <param name="invoice"></param>
     /// <returns></returns>
-    public async Task<InvoiceUpdateResponse> InvoiceUpdate(string id)
+    public async Task<InvoiceUpdateResponse> InvoiceUpdate(string id, InvoiceUpdateRootRequest invoice)
     {
-        return await PutAsync<InvoiceUpdateResponse>($"/invoices/id", id);
+        return await PutAsync<InvoiceUpdateResponse>($"/invoices/{id}", invoice);
     }
 
     /// <summary>
@@ -797,9 +804,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="invoice"></param>
     /// <returns></returns>
-    public async Task<InvoiceOneResponse> InvoiceGetList(InvoiceListRequest invoice)
+    public async Task<InvoiceListResponse> InvoiceGetList(InvoiceListRequest invoice)
     {
-        return await GetAsync<InvoiceOneResponse>($"/effectiveDate%5Bge%5D={invoice.effectiveDateGe}&effectiveDate%5Ble%5D={invoice.effectiveDateLe}&payment={invoice.payment}&installment={invoice.installment}&status={invoice.status}&offset={invoice.offset}&limit={invoice.limit}");
+        return await GetAsync<InvoiceListResponse>($"/invoices?effectiveDate%5Bge%5D={invoice.effectiveDateGe}&effectiveDate%5Ble%5D={invoice.effectiveDateLe}&payment={invoice.payment}&installment={invoice.installment}&status={invoice.status}&offset={invoice.offset}&limit={invoice.limit}");
     }
 
     /// <summary>
@@ -810,7 +817,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<InvoiceIssueNoteResponse> InvoiceEmit(string id)
     {
-        return await PostAsync<InvoiceIssueNoteResponse>($"/invoices/id/authorize", id);
+        return await PostAsync<InvoiceIssueNoteResponse>($"/invoices/{id}/authorize", id);
     }
 
     /// <summary>
@@ -822,7 +829,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<InvoiceOneResponse> InvoiceCancel(string id)
     {
-        return await PostAsync<InvoiceOneResponse>($"/invoices/id/cancel", id);
+        return await PostAsync<InvoiceOneResponse>($"/invoices/{id}/cancel", id);
     }
 
     /// <summary>
@@ -913,11 +920,11 @@ public class AsaasService : HttpServiceBase
     /// <summary>
     /// notificação
     /// </summary>
-    /// <param name="customer_id"></param>
+    /// <param name="id"></param>
     /// <returns></returns>
-    public async Task<NotificationReceivedResponse> NotificationGetById(string customer_id)
+    public async Task<NotificationReceivedResponse> NotificationGetById(string id)
     {
-        return await GetAsync<NotificationReceivedResponse>($"/notifications", customer_id);
+        return await GetAsync<NotificationReceivedResponse>($"/notifications/{id}");
     }
     #endregion
 
@@ -1069,7 +1076,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<PaymentReverseResponse> PaymentReverse(string id, PaymentReverseRequest paymentReverseRequest)
     {
-        return await PostAsync<PaymentReverseResponse>($"/payments/" + id + "/refundrequested", paymentReverseRequest);
+        return await PostAsync<PaymentReverseResponse>($"/payments/" + id + "/refund", paymentReverseRequest);
     }
 
     /// <summary>
@@ -1164,23 +1171,25 @@ public class AsaasService : HttpServiceBase
     /// <summary>
     /// Lista o histórico de movimentações da negativação referente a um cliente. Base de endpoint: api.asaas.com/api/v3/
     /// </summary>
+    /// <param name="id"></param>
     /// <param name="offset"></param>
     /// <param name="limit"></param>
     /// <returns></returns>
-    public async Task<RecoveriesGetListHistoryResponse> RecoveriesGetListHistory(int offset, int limit)
+    public async Task<RecoveriesGetListHistoryResponse> RecoveriesGetListHistory(string id, int offset, int limit)
     {
-        return await GetAsync<RecoveriesGetListHistoryResponse>($"/paymentDunnings/id/history?offset={offset}&limit={limit}");
+        return await GetAsync<RecoveriesGetListHistoryResponse>($"/paymentDunnings/{id}/history?offset={offset}&limit={limit}");
     }
 
     /// <summary>
     /// Pagamentos parciais disponíveis para a negativação. Base de endpoint: api.asaas.com/api/v3/
     /// </summary>
+    /// <param name="id"></param>
     /// <param name="offset"></param>
     /// <param name="limit"></param>
     /// <returns></returns>
-    public async Task<RecoveriesAvailableListResponse> RecoveriesAvailableListGet(int offset, int limit)
+    public async Task<RecoveriesAvailableListResponse> RecoveriesAvailableListGet(string id, int offset, int limit)
     {
-        return await GetAsync<RecoveriesAvailableListResponse>($"/paymentDunnings/id/partialPayments?offset={offset}&limit={limit}");
+        return await GetAsync<RecoveriesAvailableListResponse>($"/paymentDunnings/{id}/partialPayments?offset={offset}&limit={limit}");
     }
 
     /// <summary>
@@ -1191,7 +1200,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<RecoveriesAvailableTypeListResponse> RecoveriesAvailableTypeListGet(int offset, int limit)
     {
-        return await GetAsync<RecoveriesAvailableTypeListResponse>($"/paymentDunnings/id/paymentsAvailableForDunning?offset={offset}&limit={limit}");
+        return await GetAsync<RecoveriesAvailableTypeListResponse>($"/paymentDunnings/paymentsAvailableForDunning?offset={offset}&limit={limit}");
     }
 
     /// <summary>
@@ -1201,7 +1210,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<RecoveriesResendDocsResponse> RecoveriesResendDocsCreate(string id)
     {
-        return await PostAsync<RecoveriesResendDocsResponse>($"/paymentDunnings/id/documents", id);
+        return await PostAsync<RecoveriesResendDocsResponse>($"/paymentDunnings/{id}/documents", id);
     }
 
     /// <summary>
@@ -1211,7 +1220,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<RecoveriesCancelResponse> RecoveriesCancelCreate(string id)
     {
-        return await PostAsync<RecoveriesCancelResponse>($"/paymentDunnings/id/documents", id);
+        return await PostAsync<RecoveriesCancelResponse>($"/paymentDunnings/{id}/cancel", id);
     }
 
     #endregion
@@ -1390,21 +1399,23 @@ public class AsaasService : HttpServiceBase
     /// <summary>
     /// Cria a configuração de emissão da nota da assinatura
     /// </summary>
+    /// <param name="id"></param>
     /// <param name="subscription"></param>
     /// <returns></returns>
-    public async Task<SubscriptionConfigurationCreateResponse> SubscriptionConfigurationCreate(SubscriptionConfigurationCreateRequest subscription)
+    public async Task<SubscriptionConfigurationCreateResponse> SubscriptionConfigurationCreate(string id, SubscriptionConfigurationCreateRequest subscription)
     {
-        return await PostAsync<SubscriptionConfigurationCreateResponse>($"/subscriptions/id/invoiceSettings", subscription);
+        return await PostAsync<SubscriptionConfigurationCreateResponse>($"/subscriptions/{id}/invoiceSettings", subscription);
     }
 
     /// <summary>
     /// Atualiza a configuração de emissão da nota da assinatura
     /// </summary>
+    /// <param name="id"></param>
     /// <param name="subscription"></param>
     /// <returns></returns>
-    public async Task<SubscriptionConfigurationCreateResponse> SubscriptionConfigurationUpdate(SubscriptionConfigurationCreateRequest subscription)
+    public async Task<SubscriptionConfigurationCreateResponse> SubscriptionConfigurationUpdate(string id, SubscriptionConfigurationCreateRequest subscription)
     {
-        return await PostAsync<SubscriptionConfigurationCreateResponse>($"/subscriptions/id/invoiceSettings", subscription);
+        return await PostAsync<SubscriptionConfigurationCreateResponse>($"/subscriptions/{id}/invoiceSettings", subscription);
     }
 
     /// <summary>
@@ -1481,7 +1492,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<TransferResponse> TransferSingleGet(string id)
     {
-        return await GetAsync<TransferResponse>($"/transfers/id", id);
+        return await GetAsync<TransferResponse>($"/transfers/{id}");
     }
 
     /// <summary>
