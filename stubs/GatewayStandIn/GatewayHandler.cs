@@ -71,6 +71,7 @@ internal sealed class GatewayHandler
         {
             var text = await new StreamReader(context.Request.Body).ReadToEndAsync();
             body = string.IsNullOrWhiteSpace(text) ? new JsonObject() : JsonNode.Parse(text) as JsonObject ?? new JsonObject();
+            KeepWholeNumbers(body);
         }
         catch (JsonException)
         {
@@ -356,6 +357,35 @@ internal sealed class GatewayHandler
                 target[name] = value?.DeepClone();
             }
         }
+    }
+
+    /// <summary>
+    /// Stores numbers as numbers, as a server does: a whole number sent as 10.0 is answered as 10.
+    /// </summary>
+    private static void KeepWholeNumbers(JsonNode node)
+    {
+        var children = node switch
+        {
+            JsonObject o => o.Select(p => p.Value),
+            JsonArray a => a,
+            _ => Enumerable.Empty<JsonNode>(),
+        };
+        foreach (var child in children.ToList())
+        {
+            if (Whole(child) is { } whole)
+            {
+                child.ReplaceWith(whole);
+            }
+            else
+            {
+                KeepWholeNumbers(child);
+            }
+        }
+    }
+
+    private static JsonNode Whole(JsonNode node)
+    {
+        return node is JsonValue v && v.GetValueKind() == JsonValueKind.Number && v.TryGetValue<decimal>(out var d) && d % 1 == 0 ? JsonValue.Create((long)d) : null;
     }
 
     private static decimal SumValues(JsonNode node)
