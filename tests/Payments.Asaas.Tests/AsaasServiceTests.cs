@@ -5,7 +5,7 @@ namespace Payments.Asaas.Tests
     /// <summary>
     /// One test per job of the gateway client, through the library's registration, against the
     /// stand-in: each walks one area's calls, reads back what the gateway holds and checks the
-    /// addresses issue 3 corrected.
+    /// addresses the calls go to.
     /// </summary>
     [Collection("gateway")]
     public class AsaasServiceTests
