@@ -1144,7 +1144,7 @@ public class AsaasService : HttpServiceBase
     /// <returns></returns>
     public async Task<RecoveriesSimulateResponse> RecoverieSimulate(string payment)
     {
-        return await PostAsync<RecoveriesSimulateResponse>($"/paymentDunnings/simulate", payment);
+        return await PostAsync<RecoveriesSimulateResponse>($"/paymentDunnings/simulate", new { payment });
     }
 
     /// <summary>
@@ -1387,9 +1387,9 @@ public class AsaasService : HttpServiceBase
     /// </summary>
     /// <param name="subscription"></param>
     /// <returns></returns>
-    public async Task<SubscriptionListDiscountResponse> SubscriptionPaymentGetById(SubscriptionPaymentGetRequest subscription)
+    public async Task<ListPagedResponse<InvoiceOneResponse>> SubscriptionPaymentGetById(SubscriptionPaymentGetRequest subscription)
     {
-        return await GetAsync<SubscriptionListDiscountResponse>($"/subscriptions/{subscription.Id}/invoices?offset={subscription.Offset}&limit={subscription.Limit}&status={subscription.Status}");
+        return await GetAsync<ListPagedResponse<InvoiceOneResponse>>($"/subscriptions/{subscription.Id}/invoices?offset={subscription.Offset}&limit={subscription.Limit}&status={subscription.Status}");
     }
 
     #endregion

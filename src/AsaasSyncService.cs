@@ -986,8 +986,8 @@ namespace CYBEREL.DomainService.Payments.Asaas
         }
         public async Task<AsaasWebhook> WebhookInvoiceUpdate(AsaasWebhook webhook)
         {
-            // This method handles only the INVOICE webhook. It makes the same call as
-            // WebhookUpdate, so both types get the same remote values.
+            // This method handles only the INVOICE webhook, and reads the invoice webhook's own
+            // configuration.
             if (webhook.Type != "INVOICE")
             {
                 return webhook;
@@ -997,7 +997,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
             webhook.EnumSyncCommand = EnumSyncCommand.Restore;
             await _asaasWebhook.UpdateAsync(webhook);
 
-            WebhookGetResponse webhookGet = await _asaasService.WebHookGet(new BaseAsaasRequest());
+            WebhookGetResponse webhookGet = await _asaasService.WebHookInvoiceGet(new BaseAsaasRequest());
             if (webhookGet == null)
             {
                 webhook.EnumSyncStatus = EnumSyncStatus.NotFound;

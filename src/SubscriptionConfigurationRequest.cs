@@ -54,12 +54,11 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
     }
     /// <summary>
-    /// Creation result. Three fields use the empty types above, so their contents are not kept. The
-    /// taxes field reuses the request type.
+    /// Creation result. The taxes field reuses the request type.
     /// </summary>
     public class SubscriptionConfigurationCreateResponse
     {
-        public MunicipalServiceIdResponse municipalServiceId { get; set; }
+        public string municipalServiceId { get; set; }
 
         public string municipalServiceCode { get; set; }
 
@@ -69,9 +68,9 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
         public string invoiceCreationPeriod { get; set; }
 
-        public DaysBeforeDueDateResponse daysBeforeDueDate { get; set; }
+        public int daysBeforeDueDate { get; set; }
 
-        public ReceivedOnlyResponse receivedOnly { get; set; }
+        public bool receivedOnly { get; set; }
 
         public string observations { get; set; }
 

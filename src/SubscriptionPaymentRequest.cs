@@ -85,10 +85,10 @@ namespace CYBEREL.DomainService.Payments.Asaas
         public decimal Value { get; set; }
 
         /// <summary>
-        /// An enum mapped to "cycle". Without a string converter, Json.NET writes the enum's
-        /// numeric value, not its name.
+        /// An enum mapped to "cycle", written by its name.
         /// </summary>
         [Newtonsoft.Json.JsonProperty("cycle")]
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public EnumSubscriptionCycle EnumSubscriptionCycle { get; set; }
 
         [Newtonsoft.Json.JsonProperty("description")]

@@ -39,12 +39,12 @@ namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
         public bool Deleted { get; set; }
 
         [JsonProperty("discount")]
-        public AsaasDiscount Discount { get; set; }
+        public AsaasDiscount Discount { get; set; } = new AsaasDiscount();
 
         [JsonProperty("interest")]
-        public AsaasInterest Interest { get; set; }
+        public AsaasInterest Interest { get; set; } = new AsaasInterest();
 
         [JsonProperty("fine")]
-        public AsaasFine Fine { get; set; }
+        public AsaasFine Fine { get; set; } = new AsaasFine();
     }
 }

@@ -17,6 +17,8 @@ internal sealed class GatewayHandler
     private static readonly HashSet<string> _singlePaths = new() { "customerFiscalInfo", "webhook", "webhook/invoice", "webhook/transfer", "myAccount/paymentCheckoutConfig" };
     private static readonly HashSet<string> _partNames = new() { "invoiceSettings" };
     private static readonly HashSet<string> _receivedStatuses = new() { "RECEIVED", "CONFIRMED", "RECEIVED_IN_CASH" };
+    private static readonly HashSet<string> _dunningBillingTypes = new() { "BOLETO", "CREDIT_CARD" };
+    private static readonly HashSet<string> _dunningStatuses = new() { "PENDING", "OVERDUE" };
     private static readonly Dictionary<string, string[]> _requiredFields = new()
     {
         ["customers"] = new[] { "name", "cpfCnpj" },
@@ -106,6 +108,11 @@ internal sealed class GatewayHandler
                 return RedefineApiKey(owner, body["id"]?.ToString());
             case "GET customerFiscalInfo/municipalOptions":
                 return Json(Page(Owned("municipalOptions", owner).Select(e => e.Data), query, false));
+            case "POST bill/simulate":
+                return SimulateBill(body);
+            case "POST paymentDunnings/simulate":
+            case "POST anticipations/simulate":
+                return SimulateOnRecord(owner, body);
             case "GET invoices/municipalServices":
                 var description = query["description"].ToString();
                 var services = Owned("municipalServices", owner).Select(e => e.Data)
@@ -113,7 +120,7 @@ internal sealed class GatewayHandler
                 return Json(Page(services, query, false));
             case "GET paymentDunnings/paymentsAvailableForDunning":
                 var available = Owned("payments", owner).Select(e => e.Data)
-                    .Where(r => !IsDeleted(r) && !_receivedStatuses.Contains(r["status"]?.ToString() ?? ""));
+                    .Where(r => !IsDeleted(r) && _dunningBillingTypes.Contains(Text(r["billingType"]) ?? "") && _dunningStatuses.Contains(Text(r["status"]) ?? ""));
                 return Json(Page(available, query, true));
         }
 
@@ -129,12 +136,6 @@ internal sealed class GatewayHandler
             };
         }
         var id = segments[1];
-        if (segments.Length == 2 && method == "POST" && id == "simulate")
-        {
-            var answer = (JsonObject)body.DeepClone();
-            answer["value"] = SumValues(body);
-            return Json(answer);
-        }
         var entry = Owned(collection, owner).FirstOrDefault(e => id != "" && e.Id == id);
         if (entry == null || segments.Length > 3)
         {
@@ -218,19 +219,70 @@ internal sealed class GatewayHandler
     }
 
     /// <summary>
-    /// Stores a new record from the body's fields; subaccounts also get a key and a wallet.
+    /// Answers the amount that a bill's identification line carries: a 47-digit bank slip line
+    /// ends in it, a 48-digit collection line holds it in digits 5 to 15 of its bar code.
+    /// </summary>
+    private static IResult SimulateBill(JsonObject body)
+    {
+        var line = new string((Text(body["identificationField"]) ?? "").Where(char.IsDigit).ToArray());
+        string cents;
+        if (line.Length == 47)
+        {
+            cents = line[^10..];
+        }
+        else if (line.Length == 48 && line[0] == '8')
+        {
+            var barCode = string.Concat(Enumerable.Range(0, 4).Select(i => line.Substring(i * 12, 11)));
+            cents = barCode.Substring(4, 11);
+        }
+        else
+        {
+            return Error(400, "invalid_identificationField", "The identification line is not valid.");
+        }
+        var answer = (JsonObject)body.DeepClone();
+        answer["value"] = decimal.Parse(cents, CultureInfo.InvariantCulture) / 100;
+        return Json(answer);
+    }
+
+    /// <summary>
+    /// Answers the value of the stored charge named by payment or, lacking one, of the installment
+    /// named by installment.
+    /// </summary>
+    private IResult SimulateOnRecord(string owner, JsonObject body)
+    {
+        var payment = Text(body["payment"]);
+        var (collection, id) = string.IsNullOrEmpty(payment) ? ("installments", Text(body["installment"])) : ("payments", payment);
+        var record = Owned(collection, owner).FirstOrDefault(e => e.Id == id);
+        if (record == null)
+        {
+            return NotFound();
+        }
+        var answer = (JsonObject)body.DeepClone();
+        answer["value"] = Number(record.Data["value"]);
+        return Json(answer);
+    }
+
+    /// <summary>
+    /// Stores a new record from the body's fields; subaccounts also get a key and a wallet. A
+    /// charge with installmentCount stands for an installment and its charges.
     /// </summary>
     private IResult Create(string collection, string owner, JsonObject body)
     {
+        var count = collection == "payments" ? (int)Number(body["installmentCount"]) : 0;
         if (_requiredFields.TryGetValue(collection, out var required))
         {
-            var missing = required.Where(f => string.IsNullOrEmpty(Text(body[f]))).ToList();
+            var missing = required.Where(f => string.IsNullOrEmpty(Text(f == "value" && count > 0 ? body["installmentValue"] ?? body["totalValue"] ?? body["value"] : body[f]))).ToList();
             if (missing.Count > 0)
             {
                 var errors = new JsonArray(missing.Select(f => (JsonNode)ErrorItem("invalid_" + f, "The field " + f + " is required.")).ToArray());
                 return Json(new JsonObject { ["errors"] = errors }, 400);
             }
         }
+        return Json(count > 0 ? StoreInstallment(owner, body, count) : Store(collection, owner, body));
+    }
+
+    private JsonObject Store(string collection, string owner, JsonObject body)
+    {
         var data = (JsonObject)body.DeepClone();
         var prefix = collection == "paymentDunnings" ? "dun" : collection[..Math.Min(3, collection.Length)].ToLowerInvariant();
         data["id"] = prefix + "_" + (++_counter).ToString("D6");
@@ -244,7 +296,38 @@ internal sealed class GatewayHandler
             data["walletId"] = Guid.NewGuid().ToString();
         }
         _entries.Add(new Entry { Collection = collection, Owner = owner, Data = data });
-        return Json(data);
+        return data;
+    }
+
+    /// <summary>
+    /// Stores the installment and one charge for each part, due a month apart from dueDate, and
+    /// answers the first charge.
+    /// </summary>
+    private JsonObject StoreInstallment(string owner, JsonObject body, int count)
+    {
+        var total = body["installmentValue"] != null ? Number(body["installmentValue"]) * count : Number(body["totalValue"] ?? body["value"]);
+        var part = Math.Round(total / count, 2);
+        var installment = Store("installments", owner, new JsonObject
+        {
+            ["installmentCount"] = count,
+            ["paymentValue"] = part,
+            ["value"] = total,
+            ["customer"] = body["customer"]?.DeepClone(),
+            ["billingType"] = body["billingType"]?.DeepClone(),
+        });
+        var dueDate = DateTime.Parse(Text(body["dueDate"]), CultureInfo.InvariantCulture);
+        var charges = Enumerable.Range(0, count).Select(i =>
+        {
+            var charge = (JsonObject)body.DeepClone();
+            charge.Remove("installmentCount");
+            charge.Remove("installmentValue");
+            charge.Remove("totalValue");
+            charge["value"] = part;
+            charge["dueDate"] = dueDate.AddMonths(i).ToString("yyyy-MM-dd");
+            charge["installment"] = installment["id"].DeepClone();
+            return Store("payments", owner, charge);
+        }).ToList();
+        return charges[0];
     }
 
     /// <summary>
@@ -306,11 +389,20 @@ internal sealed class GatewayHandler
     {
         if (filter)
         {
+            if (query["includeDeleted"] != "true")
+            {
+                records = records.Where(r => !IsDeleted(r)).ToList();
+            }
             foreach (var (name, values) in query)
             {
                 var value = values.ToString();
-                if (name == "offset" || name == "limit" || value == "")
+                if (name == "offset" || name == "limit" || name == "includeDeleted" || value == "")
                 {
+                    continue;
+                }
+                if (name == "startDate" || name == "endDate" || name == "finishDate")
+                {
+                    records = records.Where(r => Keeps(DayOf(r["date"] ?? r["dateCreated"]), value, name == "startDate" ? 1 : -1)).ToList();
                     continue;
                 }
                 var field = name.EndsWith("[ge]") || name.EndsWith("[le]") ? name[..^4] : name;
@@ -388,14 +480,13 @@ internal sealed class GatewayHandler
         return node is JsonValue v && v.GetValueKind() == JsonValueKind.Number && v.TryGetValue<decimal>(out var d) && d % 1 == 0 ? JsonValue.Create((long)d) : null;
     }
 
-    private static decimal SumValues(JsonNode node)
+    /// <summary>
+    /// The date part (yyyy-MM-dd) of a date or date-time text.
+    /// </summary>
+    private static string DayOf(JsonNode node)
     {
-        return node switch
-        {
-            JsonObject o => o.Sum(p => p.Key == "value" && p.Value is JsonValue ? Number(p.Value) : SumValues(p.Value)),
-            JsonArray a => a.Sum(SumValues),
-            _ => 0m,
-        };
+        var text = Text(node);
+        return text?[..Math.Min(10, text.Length)];
     }
 
     private static string Text(JsonNode node)

@@ -61,14 +61,14 @@ namespace Payments.Asaas.Tests
             using var host = NewHost(out _);
 
             var bill = await host.Service.BillCreate(new BillCreateRequest { IdentificationField = "8369000000", Description = "Energy", Value = 120.5m, DueDate = "2030-01-10" });
-            var simulated = await host.Service.BillSimulate(new BillSimulateRequest { IdentificationField = "8369000000" });
+            var simulated = await host.Service.BillSimulate(new BillSimulateRequest { IdentificationField = "23793.38128 60000.000003 00000.000401 1 84340000015075" });
             var read = await host.Service.BillGetById(bill.Id);
             var list = await host.Service.BillGet(0, 10);
             AssertLast(host, "GET", "/api/v3/bill?offset=0&limit=10");
             var cancelled = await host.Service.BillCancel(bill.Id);
 
             Assert.Equal("PENDING", bill.Status);
-            Assert.NotNull(simulated);
+            Assert.Equal(150.75m, simulated.Value);
             Assert.Equal(("Energy", 120.5m), (read.Description, read.Value));
             Assert.Equal(bill.Id, Assert.Single(list.Data).Id);
             Assert.Equal((bill.Id, "CANCELLED"), (cancelled.Id, cancelled.Status));
@@ -85,6 +85,7 @@ namespace Payments.Asaas.Tests
 
             Assert.Equal((report.Id, "11144477735", "SP"), (read.Id, read.CpfCnpj, read.State));
             Assert.Equal(report.Id, Assert.Single(list.Data).Id);
+            Assert.Empty((await host.Service.CreditBureauReportGetList(new CreditBureauReportListRequest { EndDate = "2000-01-01", Limit = 10 })).Data);
         }
 
         [Fact]
@@ -130,8 +131,9 @@ namespace Payments.Asaas.Tests
         {
             using var host = NewHost(out var key);
             await _fixture.Seed(key, "/financialTransactions", new { value = 42.5, balance = 100, type = "PAYMENT_RECEIVED", paymentId = "pay_ft", date = "2024-03-01" });
+            await _fixture.Seed(key, "/financialTransactions", new { value = 10, balance = 57.5, type = "TRANSFER", date = "2024-01-15" });
 
-            var list = await host.Service.FinancialTransactionGet(new FinancialTransactionRequest());
+            var list = await host.Service.FinancialTransactionGet(new FinancialTransactionRequest { StartDate = "2024-02-01" });
 
             var row = Assert.Single(list.Data);
             Assert.Equal((42.5m, "PAYMENT_RECEIVED", "pay_ft"), (row.Value, row.Type, row.PaymentId));
@@ -139,18 +141,22 @@ namespace Payments.Asaas.Tests
         }
 
         [Fact]
-        public async Task AnInstallmentIsReadListedRefundedAndRemoved()
+        public async Task AnInstallmentIsChargedReadListedRefundedAndRemoved()
         {
-            using var host = NewHost(out var key);
-            var id = (await _fixture.Seed(key, "/installments", new { value = 300, installmentCount = 3, billingType = "BOLETO", customer = "cus_i" }))["id"].ToString();
+            using var host = NewHost(out _);
 
+            var charge = await host.Service.PaymentInstallmentCreate(new PaymentInstallmentRequest { Customer = "cus_i", BillingType = "BOLETO", DueDate = new DateTime(2030, 1, 10), InstallmentCount = 3, InstallmentValue = 150.75m });
+            var id = charge.Installment;
+            var charges = await host.Service.PaymentSingleGetList(new PaymentListRequest { Customer = "cus_i" });
             var read = await host.Service.InstallmentGet(id);
             var list = await host.Service.InstallmentGetList(new InstallmentListRequest { Limit = 10 });
             var refunded = await host.Service.InstallmentReverse(id);
             AssertLast(host, "POST", $"/api/v3/installments/{id}/refund");
             var removed = await host.Service.InstallmentRemove(id, new BaseAsaasRequest());
 
-            Assert.Equal((300m, 3, "cus_i"), (read.Value, read.InstallmentCount, read.Customer));
+            Assert.Equal(charge.Id, charges.Data[0].Id);
+            Assert.Equal(new[] { 150.75m, 150.75m, 150.75m }, charges.Data.Select(c => c.Value));
+            Assert.Equal((452.25m, 3, "cus_i"), (read.Value, read.InstallmentCount, read.Customer));
             Assert.Equal(id, Assert.Single(list.Data).Id);
             Assert.Equal((id, "REFUNDED"), (refunded.Id, refunded.Status));
             Assert.True(removed.Deleted);
@@ -238,7 +244,8 @@ namespace Payments.Asaas.Tests
         public async Task ADunningIsCreatedReadListedFollowedAndCancelled()
         {
             using var host = NewHost(out var key);
-            var payment = await host.Service.PaymentCreate(new PaymentCreateRequest { Customer = "cus_d", BillingType = "BOLETO", Value = 70, DueDate = new DateTime(2030, 1, 10) });
+            var payment = await host.Service.PaymentCreate(new PaymentCreateRequest { Customer = "cus_d", BillingType = "BOLETO", Value = 89.90m, DueDate = new DateTime(2030, 1, 10) });
+            await host.Service.PaymentCreate(new PaymentCreateRequest { Customer = "cus_d", BillingType = "PIX", Value = 20, DueDate = new DateTime(2030, 1, 10) });
 
             var available = await host.Service.RecoveriesAvailableTypeListGet(0, 10);
             AssertLast(host, "GET", "/api/v3/paymentDunnings/paymentsAvailableForDunning?offset=0&limit=10");
@@ -258,7 +265,7 @@ namespace Payments.Asaas.Tests
             AssertLast(host, "POST", $"/api/v3/paymentDunnings/{dunning.Id}/cancel");
 
             Assert.Equal(1, available.TotalCount);
-            Assert.NotNull(simulated);
+            Assert.Equal(89.90m, simulated.Value);
             Assert.Equal("PENDING", dunning.Status);
             Assert.Equal((payment.Id, "CREDIT_BUREAU", "Overdue"), (read.Payment, read.Type, read.Description));
             Assert.Equal(dunning.Id, Assert.Single(list.Data).Id);
@@ -271,15 +278,16 @@ namespace Payments.Asaas.Tests
         public async Task AnAnticipationIsSimulatedRequestedReadAndListed()
         {
             using var host = NewHost(out _);
+            var payment = await host.Service.PaymentCreate(new PaymentCreateRequest { Customer = "cus_a", BillingType = "BOLETO", Value = 89.90m, DueDate = new DateTime(2030, 1, 10) });
 
-            var simulated = await host.Service.ReceivableAnticipationSimulate(new ReceivableAnticipationSimulateRequest { Payment = "pay_a" });
-            var created = await host.Service.ReceivableAnticipationCreate(new ReceivableAnticipationRequest { Payment = "pay_a", AgreementSignature = "Ana" });
+            var simulated = await host.Service.ReceivableAnticipationSimulate(new ReceivableAnticipationSimulateRequest { Payment = payment.Id });
+            var created = await host.Service.ReceivableAnticipationCreate(new ReceivableAnticipationRequest { Payment = payment.Id, AgreementSignature = "Ana" });
             var read = await host.Service.ReceivableAnticipationGet(created.Id);
-            var list = await host.Service.ReceivableAnticipationGetList(new ReceivableAnticipationListRequest { Payment = "pay_a", Limit = 10 });
+            var list = await host.Service.ReceivableAnticipationGetList(new ReceivableAnticipationListRequest { Payment = payment.Id, Limit = 10 });
 
-            Assert.NotNull(simulated);
+            Assert.Equal(89.90m, simulated.Value);
             Assert.Equal("PENDING", created.Status);
-            Assert.Equal((created.Id, "pay_a"), (read.Id, read.Payment));
+            Assert.Equal((created.Id, payment.Id), (read.Id, read.Payment));
             Assert.Equal(created.Id, Assert.Single(list.Data).Id);
         }
 
@@ -290,9 +298,12 @@ namespace Payments.Asaas.Tests
 
             var created = await host.Service.SubscriptionCreate(new SubscriptionCreateRequest { Customer = "cus_s", BillingType = "BOLETO", NextDueDate = "2030-01-10", Value = 30, Cycle = "MONTHLY" });
             await _fixture.Seed(key, "/payments", new { customer = "cus_s", billingType = "BOLETO", value = 30, dueDate = "2030-01-10", subscription = created.Id });
+            var invoice = await _fixture.Seed(key, "/invoices", new { subscription = created.Id, value = 30 });
+            var card = await host.Service.SubscriptionCreditCardCreate(new SubscriptionCreditCardRequest { Customer = "cus_card", BillingType = "CREDIT_CARD", NextDueDate = "2030-01-10", Value = 30, EnumSubscriptionCycle = EnumSubscriptionCycle.MONTHLY });
             var read = await host.Service.SubscriptionGet(created.Id, new BaseAsaasRequest());
             var list = await host.Service.SubscriptionGetList(new SubscriptionListRequest { Customer = "cus_s" });
             var charges = await host.Service.SubscriptionPaymentGetList(created.Id, new BaseAsaasRequest());
+            var invoices = await host.Service.SubscriptionPaymentGetById(new SubscriptionPaymentGetRequest { Id = created.Id, Limit = 10 });
             var updated = await host.Service.SubscriptionUpdate(created.Id, new SubscriptionUpdateRequest { value = 45, cycle = "YEARLY" });
             var afterUpdate = await host.Service.SubscriptionGet(created.Id, new BaseAsaasRequest());
             var deleted = await host.Service.SubscriptionDelete(created.Id, new BaseAsaasRequest());
@@ -301,9 +312,12 @@ namespace Payments.Asaas.Tests
             Assert.Equal((30m, "MONTHLY", "2030-01-10"), (read.Value, read.Cycle, read.NextDueDate));
             Assert.Equal(created.Id, Assert.Single(list.Data).Id);
             Assert.Equal(30m, Assert.Single(charges.Data).Value);
+            Assert.Equal(invoice["id"].ToString(), Assert.Single(invoices.Data).Id);
+            Assert.Equal("MONTHLY", (await host.Service.SubscriptionGet(card.Id, new BaseAsaasRequest())).Cycle);
             Assert.Equal(45m, updated.Value);
             Assert.Equal((45m, "YEARLY"), (afterUpdate.Value, afterUpdate.Cycle));
             Assert.Equal((created.Id, true), (deleted.Id, deleted.Deleted));
+            Assert.Empty((await host.Service.SubscriptionGetList(new SubscriptionListRequest { Customer = "cus_s" })).Data);
         }
 
         [Fact]
@@ -313,7 +327,7 @@ namespace Payments.Asaas.Tests
             var subscription = await host.Service.SubscriptionCreate(new SubscriptionCreateRequest { Customer = "cus_c", BillingType = "PIX", NextDueDate = "2030-01-10", Value = 20, Cycle = "MONTHLY" });
             var settingsUrl = $"/api/v3/subscriptions/{subscription.Id}/invoiceSettings";
 
-            var created = await host.Service.SubscriptionConfigurationCreate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceCode = "1.01", observations = "Monthly", deductions = 2 });
+            var created = await host.Service.SubscriptionConfigurationCreate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceId = "ms_1", municipalServiceCode = "1.01", observations = "Monthly", deductions = 2, daysBeforeDueDate = "5", receivedOnly = "true" });
             AssertLast(host, "POST", settingsUrl);
             var read = await host.Service.SubscriptionConfigurationGet(subscription.Id, new BaseAsaasRequest());
             await host.Service.SubscriptionConfigurationUpdate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceCode = "1.01", observations = "Changed" });
@@ -323,6 +337,7 @@ namespace Payments.Asaas.Tests
             AssertLast(host, "DELETE", settingsUrl);
 
             Assert.Equal(("1.01", "Monthly"), (created.municipalServiceCode, created.observations));
+            Assert.Equal(("ms_1", 5, true), (created.municipalServiceId, created.daysBeforeDueDate, created.receivedOnly));
             Assert.Equal(("Monthly", 2), (read.observations, read.deductions));
             Assert.Equal("Changed", afterUpdate.observations);
             Assert.True(removed.deleted);

@@ -179,12 +179,14 @@ namespace Payments.Asaas.Tests
                 OrganizationId = Org, Customer = "cus_1", BillingType = "BOLETO", Cycle = "MONTHLY", Value = 29.9m, NextDueDate = "2030-01-01",
                 Discount = new AsaasDiscount { Value = 1, DueDateLimitDays = 2 }, Fine = new AsaasFine { Value = 2 }, Interest = new AsaasInterest { Value = 3 },
             });
+            await host.Sync.SubscriptionCreate(new AsaasSubscription { OrganizationId = Org, Customer = "cus_2", BillingType = "PIX", Cycle = "MONTHLY", Value = 49.9m, NextDueDate = "2030-01-01" });
 
             Assert.Contains(new SentRequest("POST", "/api/v3/subscriptions", key), host.Sent);
-            var row = AssertSynced(Read(host, db => db.Set<AsaasSubscription>().Single()));
-            var remote = await host.Service.SubscriptionGet(row.AsaasId, new BaseAsaasRequest { OrganizationId = Org });
+            var rows = Read(host, db => db.Set<AsaasSubscription>().OrderBy(x => x.Id).ToList());
+            var remote = await host.Service.SubscriptionGet(AssertSynced(rows[0]).AsaasId, new BaseAsaasRequest { OrganizationId = Org });
             Assert.Equal(29.9m, remote.Value);
             Assert.Equal(1m, remote.Discount.Value);
+            Assert.Equal(49.9m, (await host.Service.SubscriptionGet(AssertSynced(rows[1]).AsaasId, new BaseAsaasRequest { OrganizationId = Org })).Value);
         }
 
         [Fact]
@@ -307,6 +309,7 @@ namespace Payments.Asaas.Tests
         {
             using var host = Host(out var key);
             await _fixture.Seed(key, "/webhook", new { url = "https://hook", email = "h@x.com", enabled = true, apiVersion = 3, authToken = "tok" });
+            await _fixture.Seed(key, "/webhook/invoice", new { url = "https://hook/invoice", enabled = true, apiVersion = 3, authToken = "tok-invoice" });
             var repo = host.Repo<AsaasWebhook>();
             var byDefault = repo.Insert(new AsaasWebhook { Type = "DEFAULT" });
             var byInvoice = repo.Insert(new AsaasWebhook { Type = "INVOICE" });
@@ -319,9 +322,10 @@ namespace Payments.Asaas.Tests
             await host.Sync.WebhookUpdate(byDefault);
             await host.Sync.WebhookInvoiceUpdate(byInvoice);
 
-            Assert.All(host.Sent, r => Assert.Equal(new SentRequest("GET", "/api/v3/webhook", key), r));
-            Assert.All(Read(host, db => db.Set<AsaasWebhook>().ToList()), w =>
-                Assert.Equal((EnumSyncStatus.Synced, "https://hook", 3, "tok"), (w.EnumSyncStatus, w.Url, w.ApiVersion, w.AuthToken)));
+            Assert.Equal(new[] { new SentRequest("GET", "/api/v3/webhook", key), new SentRequest("GET", "/api/v3/webhook/invoice", key) }, host.Sent);
+            var rows = Read(host, db => db.Set<AsaasWebhook>().OrderBy(x => x.Id).ToList());
+            Assert.All(rows, w => Assert.Equal((EnumSyncStatus.Synced, 3), (w.EnumSyncStatus, w.ApiVersion)));
+            Assert.Equal(("https://hook", "tok", "https://hook/invoice", "tok-invoice"), (rows[0].Url, rows[0].AuthToken, rows[1].Url, rows[1].AuthToken));
         }
 
         [Fact]
