@@ -290,6 +290,10 @@ public class AsaasService : HttpServiceBase
             // If the user has no account of their own, the organization-wide account (the one with
             // UserId null) is used.
             asaasAccount = _asaasAccountRepository.Table.FirstOrDefault(x => x.OrganizationId == organizationId && x.UserId == null);
+            if (asaasAccount == null)
+            {
+                throw new InvalidOperationException("Conta não configurada corretamente.");
+            }
         }
 
         // With useParentAccount, an account that points to a parent takes the parent's key. A

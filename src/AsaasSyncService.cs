@@ -358,11 +358,17 @@ namespace CYBEREL.DomainService.Payments.Asaas
             // yyyy-MM-dd, so only the date part is sent. Example: UpdatedAt 00:03 on a given day
             // gives 23:58 the day before, which widens the window by one whole day. Near midnight
             // this step keeps a transaction from falling just outside the window.
-            ListPagedResponse<FinancialTransactionDataRequest> financialTransactions = await _asaasService.FinancialTransactionGet(new FinancialTransactionRequest() { StartDate = financialTransaction.UpdatedAt.AddMinutes(-5).ToString("yyyy-MM-dd") });
-            // Only the first page returned by the list call is searched. A transaction whose
-            // AsaasId is not in Data is treated as not found, even when it exists further on in
-            // the list.
-            FinancialTransactionDataRequest financialTransactionResponse = financialTransactions.Data.FirstOrDefault(item => item.Id == financialTransaction.AsaasId);
+            // Pages are read until the AsaasId is found or the gateway reports no more pages; only
+            // a transaction that is on none of them is treated as not found.
+            ListPagedResponse<FinancialTransactionDataRequest> financialTransactions = null;
+            FinancialTransactionDataRequest financialTransactionResponse = null;
+            var offset = 0;
+            do
+            {
+                financialTransactions = await _asaasService.FinancialTransactionGet(new FinancialTransactionRequest() { StartDate = financialTransaction.UpdatedAt.AddMinutes(-5).ToString("yyyy-MM-dd"), Offset = offset });
+                offset += financialTransactions.Limit;
+                financialTransactionResponse = financialTransactions.Data.FirstOrDefault(item => item.Id == financialTransaction.AsaasId);
+            } while (financialTransactionResponse == null && financialTransactions.HasMore);
             if (financialTransactionResponse == null)
             {
                 // EnumSyncCommand is left as Restore on this path, so the record still holds a
@@ -623,10 +629,11 @@ namespace CYBEREL.DomainService.Payments.Asaas
             else
             {
                 // Only the id is taken from an existing remote payment, and the local values are
-                // kept. PaymentCreate also never sets Synced: the row stays WaitingToSync with
-                // Insert after this update.
+                // kept.
                 paymentCreated.AsaasId = asaasPayment.Id;
             }
+            paymentCreated.EnumSyncStatus = EnumSyncStatus.Synced;
+            paymentCreated.EnumSyncCommand = EnumSyncCommand.None;
             return await _asaasPayment.UpdateAsync(paymentCreated);
         }
         public async Task<AsaasPayment> PaymentDelete(AsaasPayment payment)
@@ -766,16 +773,17 @@ namespace CYBEREL.DomainService.Payments.Asaas
                     Cycle = subscription.Cycle,
                     NextDueDate = subscription.NextDueDate,
                     Description = subscription.Description,
-                    Discount = new SubscriptionCreateDiscountRequest
+                    // A part the subscription does not have is left off the request.
+                    Discount = subscription.Discount == null ? null : new SubscriptionCreateDiscountRequest
                     {
                         Value = subscription.Discount.Value,
                         DueDateLimitDays = subscription.Discount.DueDateLimitDays
                     },
-                    Fine = new SubscriptionCreateFineRequest
+                    Fine = subscription.Fine == null ? null : new SubscriptionCreateFineRequest
                     {
                         Value = subscription.Fine.Value
                     },
-                    Interest = new SubscriptionCreateInterestRequest
+                    Interest = subscription.Interest == null ? null : new SubscriptionCreateInterestRequest
                     {
                         Value = subscription.Interest.Value
                     },
@@ -796,19 +804,18 @@ namespace CYBEREL.DomainService.Payments.Asaas
                 subscriptionCreated.Description = subscritionGet.Description;
                 subscriptionCreated.Status = subscritionGet.Status;
                 // The remote discount, fine and interest are copied only into sub-objects that
-                // already exist locally. The remote side is assumed to have them whenever the
-                // local side does.
-                if (subscriptionCreated.Discount != null)
+                // exist both locally and remotely.
+                if (subscriptionCreated.Discount != null && subscritionGet.Discount != null)
                 {
                     subscriptionCreated.Discount.Value = subscritionGet.Discount.Value;
                     subscriptionCreated.Discount.DueDateLimitDays = subscritionGet.Discount.DueDateLimitDays;
                 }
-                if (subscriptionCreated.Fine != null)
+                if (subscriptionCreated.Fine != null && subscritionGet.Fine != null)
                 {
                     subscriptionCreated.Fine.Value = subscritionGet.Fine.Value;
                     subscriptionCreated.Fine.Type = subscritionGet.Fine.Type;
                 }
-                if (subscriptionCreated.Interest != null)
+                if (subscriptionCreated.Interest != null && subscritionGet.Interest != null)
                 {
                     subscriptionCreated.Interest.Value = subscritionGet.Interest.Value;
                     subscriptionCreated.Interest.Type = subscritionGet.Interest.Type;

@@ -48,7 +48,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
     }
 
     /// <summary>
-    /// A bill read by its id; Discount is an integer like the local row's.
+    /// A bill read by its id; Discount is a decimal like the local row's.
     /// </summary>
     public class BillGetIdentificadorResponse
     {
@@ -65,7 +65,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
         public string Description { get; set; }
 
         [JsonProperty("discount")]
-        public int Discount { get; set; }
+        public decimal Discount { get; set; }
 
         [JsonProperty("dueDate")]
         public string DueDate { get; set; }

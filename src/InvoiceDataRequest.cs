@@ -42,7 +42,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("value")]
         public decimal Value { get; set; }
         [JsonProperty("deductions")]
-        public int Deductions { get; set; }
+        public decimal Deductions { get; set; }
         [JsonProperty("effectiveDate")]
         public string EffectiveDate { get; set; }
         [JsonProperty("observations")]

@@ -44,10 +44,10 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("value")]
         public decimal Value { get; set; }
         /// <summary>
-        /// Deductions is int, so a fractional amount in the payload fails to deserialize into it.
+        /// Deductions is decimal, so a fractional amount in the payload keeps its cents.
         /// </summary>
         [JsonProperty("deductions")]
-        public int Deductions { get; set; }
+        public decimal Deductions { get; set; }
         [JsonProperty("effectiveDate")]
         public string EffectiveDate { get; set; }
         [JsonProperty("observations")]

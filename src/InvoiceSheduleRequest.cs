@@ -38,7 +38,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
         /// Amount to be deducted from the invoice.
         /// </summary>
         [JsonProperty("deductions")]
-        public int Deductions { get; set; } 
+        public decimal Deductions { get; set; } 
         /// <summary>The date on which the payment / invoice will be recorded.</summary>
         [JsonProperty("effectiveDate")]
         public string EffectiveDate { get; set; }
@@ -105,17 +105,16 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("validationCode")]
         public string ValidationCode { get; set; }
         /// <summary>
-        /// Value is decimal to keep cents exact, while Deductions is int, so fractional deductions
-        /// cannot be held here.
+        /// Value is decimal to keep cents exact, and so is Deductions.
         /// </summary>
         [JsonProperty("value")]
         public decimal Value { get; set; }
         /// <summary>
-        /// Deductions as int means a payload with a fractional amount, such as 12.50, fails to
-        /// deserialize into this field.
+        /// Deductions is decimal, so a payload with a fractional amount, such as 12.50, keeps its
+        /// cents.
         /// </summary>
         [JsonProperty("deductions")]
-        public int Deductions { get; set; }
+        public decimal Deductions { get; set; }
         /// <summary>
         /// EffectiveDate is kept as the raw string the gateway sends; no date parsing happens in
         /// this model.
@@ -163,22 +162,22 @@ namespace CYBEREL.DomainService.Payments.Asaas
         /// ISS rate, if applicable.
         /// </summary>
         [JsonProperty("iss")]
-        public int Iss { get; set; }
+        public decimal Iss { get; set; }
         /// <summary>
         /// COFINS rate, if applicable.
         /// </summary>
         [JsonProperty("cofins")]
-        public int Cofins { get; set; }
+        public decimal Cofins { get; set; }
         /// <summary>
         /// CSLL rate, if applicable.
         /// </summary>
         [JsonProperty("csll")]
-        public int Csll { get; set; }
+        public decimal Csll { get; set; }
         /// <summary>
         /// INSS rate, if applicable.
         /// </summary>
         [JsonProperty("inss")]
-        public int Inss { get; set; }
+        public decimal Inss { get; set; }
         /// <summary>
         /// IR rate, if applicable.
         /// </summary>
@@ -204,22 +203,22 @@ namespace CYBEREL.DomainService.Payments.Asaas
         /// ISS rate, if applicable.
         /// </summary>
         [JsonProperty("iss")]
-        public int Iss { get; set; }
+        public decimal Iss { get; set; }
         /// <summary>
         /// COFINS rate, if applicable.
         /// </summary>
         [JsonProperty("cofins")]
-        public int Cofins { get; set; }
+        public decimal Cofins { get; set; }
         /// <summary>
         /// CSLL rate, if applicable.
         /// </summary>
         [JsonProperty("csll")]
-        public int Csll { get; set; }
+        public decimal Csll { get; set; }
         /// <summary>
         /// INSS rate, if applicable.
         /// </summary>
         [JsonProperty("inss")]
-        public int Inss { get; set; }
+        public decimal Inss { get; set; }
         /// <summary>
         /// IR rate, if applicable.
         /// </summary>

@@ -17,22 +17,22 @@ namespace CYBEREL.DomainService.Payments.Asaas
         /// ISS rate, if applicable.
         /// </summary>
         [JsonProperty("iss")]
-        public int Iss { get; set; }
+        public decimal Iss { get; set; }
         /// <summary>
         /// COFINS rate, if applicable.
         /// </summary>
         [JsonProperty("cofins")]
-        public int Cofins { get; set; }
+        public decimal Cofins { get; set; }
         /// <summary>
         /// CSLL rate, if applicable.
         /// </summary>
         [JsonProperty("csll")]
-        public int Csll { get; set; }
+        public decimal Csll { get; set; }
         /// <summary>
         /// INSS rate, if applicable.
         /// </summary>
         [JsonProperty("inss")]
-        public int Inss { get; set; }
+        public decimal Inss { get; set; }
         /// <summary>
         /// IR rate, if applicable.
         /// </summary>

@@ -40,7 +40,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("value")]
         public decimal Value { get; set; }
         [JsonProperty("deductions")]
-        public int Deductions { get; set; }
+        public decimal Deductions { get; set; }
         [JsonProperty("effectiveDate")]
         public string EffectiveDate { get; set; }
         [JsonProperty("observations")]
@@ -71,8 +71,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
         public string observations { get; set; }
         public decimal value { get; set; }
         /// <summary>
-        /// Deductions is decimal here, unlike the int used in the schedule request and every
-        /// response.
+        /// Deductions is decimal here, as in the schedule request and every response.
         /// </summary>
         public decimal deductions { get; set; }
         public string effectiveDate { get; set; }
@@ -96,13 +95,12 @@ namespace CYBEREL.DomainService.Payments.Asaas
         /// </summary>
         public bool retainIss { get; set; }
         /// <summary>
-        /// Iss, Cofins, Csll and Inss are ints while Ir and Pis are decimals, so a fractional rate
-        /// such as 2.5 fits only in ir or pis.
+        /// All rates are decimals, so a fractional rate such as 2.5 fits in any of them.
         /// </summary>
-        public int iss { get; set; }
-        public int cofins { get; set; }
-        public int csll { get; set; }
-        public int inss { get; set; }
+        public decimal iss { get; set; }
+        public decimal cofins { get; set; }
+        public decimal csll { get; set; }
+        public decimal inss { get; set; }
         public decimal ir { get; set; }
         public decimal pis { get; set; }
     }
@@ -117,13 +115,13 @@ namespace CYBEREL.DomainService.Payments.Asaas
         [JsonProperty("retainIss")]
         public bool RetainIss { get; set; }
         [JsonProperty("iss")]
-        public int Iss { get; set; }
+        public decimal Iss { get; set; }
         [JsonProperty("cofins")]
-        public int Cofins { get; set; }
+        public decimal Cofins { get; set; }
         [JsonProperty("csll")]
-        public int Csll { get; set; }
+        public decimal Csll { get; set; }
         [JsonProperty("inss")]
-        public int Inss { get; set; }
+        public decimal Inss { get; set; }
         [JsonProperty("ir")]
         public decimal Ir { get; set; }
         [JsonProperty("pis")]

@@ -12,9 +12,9 @@ namespace CYBEREL.DomainService.Payments.Asaas
         public string municipalServiceName { get; set; }
 
         /// <summary>
-        /// Whole numbers only. Any fractional amount can't be represented here.
+        /// A decimal, so a fractional amount keeps its cents.
         /// </summary>
-        public int deductions { get; set; }
+        public decimal deductions { get; set; }
 
         public string invoiceCreationPeriod { get; set; }
 
@@ -30,7 +30,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
         public string observations { get; set; }
 
-        public string eEffectiveDatePeriod { get; set; }
+        public string effectiveDatePeriod { get; set; }
 
         public SubscriptionConfigurationTaxesCreateRequest taxes { get; set; }
     }
@@ -64,7 +64,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
         public string municipalServiceName { get; set; }
 
-        public int deductions { get; set; }
+        public decimal deductions { get; set; }
 
         public string invoiceCreationPeriod { get; set; }
 
@@ -78,23 +78,23 @@ namespace CYBEREL.DomainService.Payments.Asaas
     }
 
     /// <summary>
-    /// Tax rates as ints. A fractional rate cannot be held in these fields.
+    /// Tax rates as decimals, so a fractional rate is held as sent.
     /// </summary>
     public class SubscriptionConfigurationTaxesCreateRequest
     {
         public bool retainIss { get; set; }
 
-        public int cofins { get; set; }
+        public decimal cofins { get; set; }
 
-        public int csll { get; set; }
+        public decimal csll { get; set; }
 
-        public int inss { get; set; }
+        public decimal inss { get; set; }
 
-        public int ir { get; set; }
+        public decimal ir { get; set; }
 
-        public int pis { get; set; }
+        public decimal pis { get; set; }
 
-        public int iss { get; set; }
+        public decimal iss { get; set; }
     }
 
     public class SubscriptionConfigurationGetRequest
@@ -102,13 +102,14 @@ namespace CYBEREL.DomainService.Payments.Asaas
     }
 
     /// <summary>
-    /// Saved invoice settings. The enum property serializes under its own name, not under a
-    /// camel-case key.
+    /// Saved invoice settings. The enum property is read from the gateway's effectiveDatePeriod
+    /// key.
     /// </summary>
     public class SubscriptionConfigurationGetResponse
     {
-        public int deductions { get; set; }
+        public decimal deductions { get; set; }
 
+        [Newtonsoft.Json.JsonProperty("effectiveDatePeriod")]
         public EnumEffectiveDatePeriod EnumEffectiveDatePeriod { get; set; }
 
         public bool receivedOnly { get; set; }
@@ -124,17 +125,17 @@ namespace CYBEREL.DomainService.Payments.Asaas
     {
         public bool retainIss { get; set; }
 
-        public int cofins { get; set; }
+        public decimal cofins { get; set; }
 
-        public int csll { get; set; }
+        public decimal csll { get; set; }
 
-        public int inss { get; set; }
+        public decimal inss { get; set; }
 
-        public int ir { get; set; }
+        public decimal ir { get; set; }
 
-        public int pis { get; set; }
+        public decimal pis { get; set; }
 
-        public int iss { get; set; }
+        public decimal iss { get; set; }
     }
 
     public class SubscriptionConfigurationRemoveResponse

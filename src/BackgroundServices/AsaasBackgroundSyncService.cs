@@ -111,7 +111,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 }
                 catch (Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-balance-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-balance-{account.Id}");
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                     }
                 }catch(Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-account-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-account-{account.Id}");
                 }
             }
         }
@@ -239,7 +239,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 }
                 catch (Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-customer-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-customer-{account.Id}");
                 }
             }
         }
@@ -262,11 +262,11 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                     {
                         try
                         {
-                            // Customers are matched by digits-only CPF/CNPJ across every
-                            // organization. A document already stored under any organization is
-                            // not inserted again, and existing rows are never updated here.
+                            // Customers are matched by digits-only CPF/CNPJ within this account's
+                            // organization. A document already stored there is not inserted
+                            // again, and existing rows are never updated here.
                             var cpfClean = customer.CpfCnpj.OnlyNumbers();
-                            var customerInTable = _asaasCustomerRepository.Table.FirstOrDefault(x => x.CpfCnpj == cpfClean);
+                            var customerInTable = _asaasCustomerRepository.Table.FirstOrDefault(x => x.CpfCnpj == cpfClean && x.OrganizationId == asaasAccount.OrganizationId);
                             if (customerInTable == null)
                             {
                                 _asaasCustomerRepository.Insert(new AsaasCustomer
@@ -289,7 +289,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                         }
                         catch (Exception exInternal)
                         {
-                           
+                            _logger.LogError(exInternal, $"asaas-sync-customer-{asaasAccount.Id}-{customer.Id}");
                         }
                         
                     }
@@ -298,7 +298,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 } while (customerListResponse.HasMore);
             }catch(Exception ex)
             {
-
+                throw;
             }
         }
         [JobDisplayName("asaas-sync-customer-account-id")]
@@ -329,7 +329,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 catch (Exception ex)
                 {
                     // This log entry uses the customer job's prefix.
-                    _logger.LogError($"asaas-sync-customer-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-customer-{account.Id}");
                 }
             }
         }
@@ -444,7 +444,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 }
                 catch (Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-payment-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-payment-{account.Id}");
                 }
             }
         }
@@ -467,7 +467,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                     await SyncPayment(customer.Id);
                 }catch(Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-payment-customerid-{customer.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-payment-customerid-{customer.Id}");
                 }
             }
 
@@ -519,7 +519,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
             }
             catch
             {
-
+                throw;
             }
 
         }
@@ -540,7 +540,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 }
                 catch (Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-transfer-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-transfer-{account.Id}");
                 }
             }
         }
@@ -648,7 +648,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
                 }
                 catch (Exception ex)
                 {
-                    _logger.LogError($"asaas-sync-webhook-{account.Id}", ex);
+                    _logger.LogError(ex, $"asaas-sync-webhook-{account.Id}");
                 }
             }
         }

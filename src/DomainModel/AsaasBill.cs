@@ -16,10 +16,10 @@ namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
         public decimal Value { get; set; }
 
         /// <summary>
-        /// Held as an integer, so any fractional discount in the JSON cannot be stored here.
+        /// Held as a decimal, so a fractional discount in the JSON keeps its cents.
         /// </summary>
         [JsonProperty("discount")]
-        public int Discount { get; set; }
+        public decimal Discount { get; set; }
 
         [JsonProperty("identificationField")]
         public string IdentificationField { get; set; }
@@ -38,10 +38,10 @@ namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
         public DateTime? PaymentDate { get; set; }
 
         /// <summary>
-        /// Integer like Discount, unlike the decimal Value.
+        /// Decimal like Discount and Value.
         /// </summary>
         [JsonProperty("fee")]
-        public int Fee { get; set; }
+        public decimal Fee { get; set; }
 
         [JsonProperty("description")]
         public string Description { get; set; }

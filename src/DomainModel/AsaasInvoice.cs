@@ -45,11 +45,10 @@ namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
         public decimal Value { get; set; }
 
         /// <summary>
-        /// Deductions and ISS, COFINS, CSLL and INSS are integers, while IR and PIS are decimals,
-        /// so fractional amounts survive only in the last two.
+        /// Deductions and every tax rate are decimals, so fractional amounts survive.
         /// </summary>
         [JsonProperty("deductions")]
-        public int Deductions { get; set; }
+        public decimal Deductions { get; set; }
 
         [JsonProperty("effectiveDate")]
         public string EffectiveDate { get; set; }
@@ -82,16 +81,16 @@ namespace CYBEREL.DomainService.Payments.Asaas.DomainModel
         public bool RetainIss { get; set; }
 
         [JsonProperty("iss")]
-        public int Iss { get; set; }
+        public decimal Iss { get; set; }
 
         [JsonProperty("cofins")]
-        public int Cofins { get; set; }
+        public decimal Cofins { get; set; }
 
         [JsonProperty("csll")]
-        public int Csll { get; set; }
+        public decimal Csll { get; set; }
 
         [JsonProperty("inss")]
-        public int Inss { get; set; }
+        public decimal Inss { get; set; }
 
         [JsonProperty("ir")]
         public decimal Ir { get; set; }

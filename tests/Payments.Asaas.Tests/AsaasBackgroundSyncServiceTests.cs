@@ -104,15 +104,18 @@ namespace Payments.Asaas.Tests
                 await _gateway.Seed(key, "/customers", new { name = "C" + i, cpfCnpj = $"000.000.000-{i:D2}" });
             }
             await _gateway.Seed(key, "/customers", new { name = "Same", cpfCnpj = "00000000003" });
+            var otherKey = TestHost.NewKey();
+            host.AddAccount(3, otherKey);
+            await _gateway.Seed(otherKey, "/customers", new { name = "Other", cpfCnpj = "00000000003" });
 
             await host.Background.SyncCustomer();
             await host.Background.SyncCustomer();
 
-            var rows = host.Repo<AsaasCustomer>().Table.ToList();
+            var rows = host.Repo<AsaasCustomer>().Table.Where(x => x.OrganizationId == 2).ToList();
             Assert.Equal(11, rows.Count);
             Assert.Equal("C3", rows.Single(x => x.CpfCnpj == "00000000003").Name);
-            Assert.All(rows, x => Assert.Equal(2, x.OrganizationId));
-            Assert.Equal(new[] { 0, 10, 0, 10 }, host.Sent.Select(x => int.Parse(x.Url.Split("offset=")[1].Split('&')[0])));
+            Assert.Equal("Other", host.Repo<AsaasCustomer>().Table.Single(x => x.OrganizationId == 3).Name);
+            Assert.Equal(new[] { 0, 10, 0, 10 }, host.Sent.Where(x => x.Key == key).Select(x => int.Parse(x.Url.Split("offset=")[1].Split('&')[0])));
         }
 
         [Fact]
@@ -144,19 +147,23 @@ namespace Payments.Asaas.Tests
             using var host = new TestHost();
             var key = TestHost.NewKey();
             host.AddAccount(2, key);
+            var log = new ErrorLog();
+            host.Get<ILoggerFactory>().AddProvider(log);
             var payments = new List<AsaasPayment>();
-            foreach (var state in new EnumDataState?[] { EnumDataState.Synchronizing, EnumDataState.Synchronized, null })
+            AsaasCustomer customer = null;
+            foreach (var (state, paid) in new (EnumDataState?, string)[] { (EnumDataState.Synchronizing, "2024-05-02"), (EnumDataState.Synchronized, "2024-05-02"), (null, "2024-05-02"), (EnumDataState.Synchronized, "soon") })
             {
                 var remote = await _gateway.Seed(key, "/customers", new { name = "C", cpfCnpj = "1" });
-                var charge = await _gateway.Seed(key, "/payments", new { customer = remote["id"].ToString(), billingType = "PIX", value = 9m, dueDate = "2024-05-01", status = "RECEIVED", paymentDate = "2024-05-02", invoiceUrl = "https://pay/1" });
-                host.Repo<AsaasCustomer>().Insert(new AsaasCustomer { AsaasId = remote["id"].ToString(), OrganizationId = 2, EnumDataState = state });
+                var charge = await _gateway.Seed(key, "/payments", new { customer = remote["id"].ToString(), billingType = "PIX", value = 9m, dueDate = "2024-05-01", status = "RECEIVED", paymentDate = paid, invoiceUrl = "https://pay/1" });
+                customer = host.Repo<AsaasCustomer>().Insert(new AsaasCustomer { AsaasId = remote["id"].ToString(), OrganizationId = 2, EnumDataState = state });
                 payments.Add(host.Repo<AsaasPayment>().Insert(new AsaasPayment { AsaasId = charge["id"].ToString(), OrganizationId = 2, Status = "PENDING" }));
             }
 
             await host.Background.SyncPayment();
 
-            Assert.Equal(new[] { "RECEIVED", "RECEIVED", "PENDING" }, payments.Select(x => host.Repo<AsaasPayment>().Table.Single(p => p.Id == x.Id).Status));
+            Assert.Equal(new[] { "RECEIVED", "RECEIVED", "PENDING", "PENDING" }, payments.Select(x => host.Repo<AsaasPayment>().Table.Single(p => p.Id == x.Id).Status));
             Assert.Equal((new DateTime(2024, 5, 2), "https://pay/1"), (payments[0].PaymentDate, payments[0].InvoiceUrl));
+            Assert.Equal($"asaas-sync-payment-customerid-{customer.Id}", Assert.Single(log.Errors));
         }
 
         [Fact]
@@ -185,10 +192,11 @@ namespace Payments.Asaas.Tests
             await _gateway.Seed(key, "/transfers", new { value = 4m, type = "PIX" });
 
             await host.Background.SyncTransfer();
+            await host.Background.SyncCustomer();
 
             Assert.Equal(3, Assert.Single(host.Repo<AsaasTransfer>().Table).OrganizationId);
-            Assert.Equal($"asaas-sync-transfer-{refused.Id}", Assert.Single(log.Errors));
-            Assert.Equal(401, Assert.Single(host.Repo<CYBEREL.Data.RequestConfigTracking>().Table).StatusCode);
+            Assert.Equal(new[] { $"asaas-sync-transfer-{refused.Id}", $"asaas-sync-customer-{refused.Id}" }, log.Errors);
+            Assert.Equal(new[] { 401, 401 }, host.Repo<CYBEREL.Data.RequestConfigTracking>().Table.Select(x => x.StatusCode));
         }
 
         [Fact]

@@ -169,8 +169,8 @@ namespace Payments.Asaas.Tests
             using var host = NewHost(out var key);
             await _fixture.Seed(key, "/municipalServices", new { description = "Consultoria em TI" });
 
-            var invoice = await host.Service.InvoiceCreate(new InvoiceSheduleRequest { Payment = "pay_inv", ServiceDescription = "Consulting", Value = 100, EffectiveDate = "2030-01-10" });
-            var updated = await host.Service.InvoiceUpdate(invoice.Id, new InvoiceUpdateRootRequest { serviceDescription = "Audit", value = 150, effectiveDate = "2030-02-10" });
+            var invoice = await host.Service.InvoiceCreate(new InvoiceSheduleRequest { Payment = "pay_inv", ServiceDescription = "Consulting", Value = 100, Deductions = 12.5m, EffectiveDate = "2030-01-10", Taxes = new InvoiceSheduleTaxesRequest { Iss = 2.5m } });
+            var updated = await host.Service.InvoiceUpdate(invoice.Id, new InvoiceUpdateRootRequest { serviceDescription = "Audit", value = 150, deductions = 12.5m, effectiveDate = "2030-02-10" });
             AssertLast(host, "PUT", $"/api/v3/invoices/{invoice.Id}");
             var read = await host.Service.InvoiceGetById(invoice.Id);
             var list = await host.Service.InvoiceGetList(new InvoiceListRequest { payment = "pay_inv", limit = 10 });
@@ -186,6 +186,7 @@ namespace Payments.Asaas.Tests
             Assert.Equal(("Audit", 150m, "2030-02-10"), (read.ServiceDescription, read.Value, read.EffectiveDate));
             Assert.Equal(invoice.Id, Assert.Single(list.Data).Id);
             Assert.Equal((invoice.Id, "AUTHORIZED"), (emitted.Id, emitted.Status));
+            Assert.Equal((12.5m, 12.5m, 12.5m, 12.5m, 2.5m), (invoice.Deductions, read.Deductions, list.Data[0].Deductions, emitted.Deductions, read.Taxes.Iss));
             Assert.Equal("CANCELLED", cancelled.Status);
             Assert.Equal("Consultoria em TI", Assert.Single(services.Data).Description);
         }
@@ -327,7 +328,7 @@ namespace Payments.Asaas.Tests
             var subscription = await host.Service.SubscriptionCreate(new SubscriptionCreateRequest { Customer = "cus_c", BillingType = "PIX", NextDueDate = "2030-01-10", Value = 20, Cycle = "MONTHLY" });
             var settingsUrl = $"/api/v3/subscriptions/{subscription.Id}/invoiceSettings";
 
-            var created = await host.Service.SubscriptionConfigurationCreate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceId = "ms_1", municipalServiceCode = "1.01", observations = "Monthly", deductions = 2, daysBeforeDueDate = "5", receivedOnly = "true" });
+            var created = await host.Service.SubscriptionConfigurationCreate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceId = "ms_1", municipalServiceCode = "1.01", observations = "Monthly", deductions = 2.5m, daysBeforeDueDate = "5", receivedOnly = "true", effectiveDatePeriod = "ON_NEXT_MONTH" });
             AssertLast(host, "POST", settingsUrl);
             var read = await host.Service.SubscriptionConfigurationGet(subscription.Id, new BaseAsaasRequest());
             await host.Service.SubscriptionConfigurationUpdate(subscription.Id, new SubscriptionConfigurationCreateRequest { municipalServiceCode = "1.01", observations = "Changed" });
@@ -338,7 +339,7 @@ namespace Payments.Asaas.Tests
 
             Assert.Equal(("1.01", "Monthly"), (created.municipalServiceCode, created.observations));
             Assert.Equal(("ms_1", 5, true), (created.municipalServiceId, created.daysBeforeDueDate, created.receivedOnly));
-            Assert.Equal(("Monthly", 2), (read.observations, read.deductions));
+            Assert.Equal(("Monthly", 2.5m, EnumEffectiveDatePeriod.ON_NEXT_MONTH), (read.observations, read.deductions, read.EnumEffectiveDatePeriod));
             Assert.Equal("Changed", afterUpdate.observations);
             Assert.True(removed.deleted);
             Assert.Null(await host.Service.SubscriptionConfigurationGet(subscription.Id, new BaseAsaasRequest()));

@@ -179,7 +179,7 @@ namespace Payments.Asaas.Tests
                 OrganizationId = Org, Customer = "cus_1", BillingType = "BOLETO", Cycle = "MONTHLY", Value = 29.9m, NextDueDate = "2030-01-01",
                 Discount = new AsaasDiscount { Value = 1, DueDateLimitDays = 2 }, Fine = new AsaasFine { Value = 2 }, Interest = new AsaasInterest { Value = 3 },
             });
-            await host.Sync.SubscriptionCreate(new AsaasSubscription { OrganizationId = Org, Customer = "cus_2", BillingType = "PIX", Cycle = "MONTHLY", Value = 49.9m, NextDueDate = "2030-01-01" });
+            await host.Sync.SubscriptionCreate(new AsaasSubscription { OrganizationId = Org, Customer = "cus_2", BillingType = "PIX", Cycle = "MONTHLY", Value = 49.9m, NextDueDate = "2030-01-01", Discount = null, Interest = null });
 
             Assert.Contains(new SentRequest("POST", "/api/v3/subscriptions", key), host.Sent);
             var rows = Read(host, db => db.Set<AsaasSubscription>().OrderBy(x => x.Id).ToList());
@@ -228,18 +228,20 @@ namespace Payments.Asaas.Tests
         {
             using var host = Host(out var key);
             var sync = host.Sync;
-            var bill = await Id(key, "/bill", new { description = "remote bill", value = 40, dueDate = "2030-01-10" });
+            var bill = await Id(key, "/bill", new { description = "remote bill", value = 40, dueDate = "2030-01-10", discount = 1.5 });
             var report = await Id(key, "/creditBureauReport", new { cpfCnpj = "52998224725", state = "RJ" });
-            var invoice = await Id(key, "/invoices", new { serviceDescription = "remote invoice", pdfUrl = "http://pdf" });
+            var invoice = await Id(key, "/invoices", new { serviceDescription = "remote invoice", pdfUrl = "http://pdf", deductions = 12.5, taxes = new { iss = 2.5 } });
             var dunning = await Id(key, "/paymentDunnings", new { payment = "pay_9", description = "remote dunning", value = 20 });
             var anticipation = await Id(key, "/anticipations", new { payment = "pay_9", value = 70 });
-            var subscription = await Id(key, "/subscriptions", new { customer = "cus_9", value = 19.9, discount = new { value = 4 }, fine = new { value = 5 }, interest = new { value = 6 } });
+            var subscription = await Id(key, "/subscriptions", new { customer = "cus_9", value = 19.9, fine = new { value = 5 } });
             var payment = (await SeedPayment(key, 80, "PENDING"))["id"].ToString();
             var transfer = await Id(key, "/transfers", new { type = "BANK_ACCOUNT", value = 10, bankAccount = new { ownerName = "Remote", account = "999" } });
 
-            Assert.Equal(40m, (await sync.BillCreate(new AsaasBill { AsaasId = bill, Description = "local" })).Value);
+            var local = await sync.BillCreate(new AsaasBill { AsaasId = bill, Description = "local" });
+            Assert.Equal((40m, 1.5m), (local.Value, local.Discount));
             Assert.Equal("RJ", (await sync.CreditBureauReportCreate(new AsaasCreditBureauReport { AsaasId = report, State = "SP" })).State);
-            Assert.Equal("http://pdf", (await sync.InvoiceCreate(new AsaasInvoice { AsaasId = invoice, Iss = 5 })).PdfUrl);
+            var inv = await sync.InvoiceCreate(new AsaasInvoice { AsaasId = invoice, Iss = 5 });
+            Assert.Equal(("http://pdf", 12.5m, 2.5m), (inv.PdfUrl, inv.Deductions, inv.Iss));
             Assert.Equal("remote dunning", (await sync.PaymentDunningCreate(new AsaasPaymentDunning { AsaasId = dunning, Description = "local" })).Description);
             Assert.Equal(70m, (await sync.ReceivableAnticipationCreate(new AsaasReceivableAnticipation { AsaasId = anticipation })).Value);
             var sub = await sync.SubscriptionCreate(new AsaasSubscription { AsaasId = subscription, OrganizationId = Org, Fine = new AsaasFine() });
@@ -265,6 +267,10 @@ namespace Payments.Asaas.Tests
         {
             using var host = Host(out var key);
             var payment = host.Repo<AsaasPayment>().Insert(new AsaasPayment { AsaasId = "pay_local", Customer = "cus_1", DueDate = DateTime.Today });
+            for (var i = 0; i < 10; i++)
+            {
+                await Id(key, "/financialTransactions", new { value = i });
+            }
             var id = await Id(key, "/financialTransactions", new { value = 100, balance = 250, type = "PAYMENT_RECEIVED", paymentId = "pay_local" });
             var row = host.Repo<AsaasFinancialTransaction>().Insert(new AsaasFinancialTransaction { AsaasId = id, UpdatedAt = DateTime.Now });
 
