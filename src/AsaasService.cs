@@ -433,8 +433,6 @@ public class AsaasService : HttpServiceBase
         string error = await response.Content.ReadAsStringAsync();
         _logger.LogCritical(error);
 
-        var rep = _requestConfigTrackingRepository;
-
         // The organization recorded here is the claim-derived one, not the OrganizationId carried
         // on the request body that chose the account key.
         var requestTracking = new Data.RequestConfigTracking
@@ -454,12 +452,12 @@ public class AsaasService : HttpServiceBase
 
         // The tracking row is written before the exception is raised, so the failure is stored
         // even though the caller only sees the exception.
-        await rep.InsertAsync(requestTracking);
+        await _requestConfigTrackingRepository.InsertAsync(requestTracking);
 
         // This always throws. A failed response never returns a deserialized result, and the
         // gateway's raw error body becomes the user-facing notification text with the original
         // status code.
-        throw CYBEREL.DomainModel.Core.CustomExceptions.UserFriendlyException.Error(error, (System.Net.HttpStatusCode)response.StatusCode, EnumMessageShowType.Notification, true);
+        throw CYBEREL.DomainModel.Core.CustomExceptions.UserFriendlyException.Error(error, response.StatusCode, EnumMessageShowType.Notification, true);
     }
 
     #region Contas

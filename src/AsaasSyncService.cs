@@ -158,7 +158,7 @@ namespace CYBEREL.DomainService.Payments.Asaas
                     IdentificationField = bill.IdentificationField,
                     ScheduleDate = bill.ScheduleDate,
                     Description = bill.Description,
-                    Discount = (decimal)bill.Discount,
+                    Discount = bill.Discount,
                     DueDate = bill.DueDate,
                     Value = bill.Value
                 });
@@ -231,9 +231,9 @@ namespace CYBEREL.DomainService.Payments.Asaas
             return await _asaasCreditBureauReport.UpdateAsync(creditBureauReportCreated);
 
         }
-        public async Task<AsaasCreditBureauReport> CreditBureauReportDelete(AsaasCreditBureauReport bill)
+        public async Task<AsaasCreditBureauReport> CreditBureauReportDelete(AsaasCreditBureauReport creditBureauReport)
         {
-            return await _asaasCreditBureauReport.DeleteAsync(bill);
+            return await _asaasCreditBureauReport.DeleteAsync(creditBureauReport);
         }
 
 
@@ -246,12 +246,12 @@ namespace CYBEREL.DomainService.Payments.Asaas
             // Customers are deduplicated by CpfCnpj on the provider side. If any customer with
             // that document already exists, the first one is linked and no new customer is
             // created.
-            ListPagedResponse<CustomerGetListResponse> CustomerGetListResponse = await _asaasService.CustomerGetList(new CustomerGetListRequest { CpfCnpj = customer.CpfCnpj });
+            ListPagedResponse<CustomerGetListResponse> customerGetListResponse = await _asaasService.CustomerGetList(new CustomerGetListRequest { CpfCnpj = customer.CpfCnpj });
             // In this branch only AsaasId is taken from the provider. Local fields such as Name
             // and Address keep the caller's values.
-            if (CustomerGetListResponse.AnyData())
+            if (customerGetListResponse.AnyData())
             {
-                customerCreated.AsaasId = CustomerGetListResponse.Data.FirstOrDefault().Id;
+                customerCreated.AsaasId = customerGetListResponse.Data.FirstOrDefault().Id;
                 customerCreated.EnumSyncStatus = EnumSyncStatus.Synced;
                 customerCreated.EnumSyncCommand = EnumSyncCommand.None;
             }
@@ -279,9 +279,9 @@ namespace CYBEREL.DomainService.Payments.Asaas
 
             return await _asaasCustomer.UpdateAsync(customerCreated);
         }
-        public async Task<AsaasCustomer> CustomerDelete(AsaasCustomer CpfCnpj)
+        public async Task<AsaasCustomer> CustomerDelete(AsaasCustomer customer)
         {
-            return await _asaasCustomer.DeleteAsync(CpfCnpj);
+            return await _asaasCustomer.DeleteAsync(customer);
         }
 
 

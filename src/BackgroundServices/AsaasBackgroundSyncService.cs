@@ -296,7 +296,7 @@ namespace CYBEREL.DomainService.Payments.Asaas.BackgroundServices
 
 
                 } while (customerListResponse.HasMore);
-            }catch(Exception ex)
+            }catch
             {
                 throw;
             }
